@@ -18,12 +18,12 @@ namespace obdeza.cu.Model
         /// </summary>
         public static string GetSimPathFromSystem()
         {
-            // If the registry value is missing, the lookup returns null and Path.Combine yields
-            // just "iRacing".
+            // If the registry value is missing, the lookup returns null, which is taken as empty, so
+            // Path.Combine yields just "iRacing".
             return (
                 Path.Combine(
                     GetValueFromRegistry(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders",
-                        "Personal", true), @"iRacing"));
+                        "Personal", true) ?? string.Empty, @"iRacing"));
         }
     }
 }
