@@ -20,9 +20,9 @@ namespace obdeza.cu.DataProvider
 			return _exemplar;
 		}
 
-		public static void Reload(Factory factory, string jsonFilename, bool overwriteIfExists)
+		public static void Reload(Factory factory, string jsonFilename, bool overwriteIfExists, System.Version cuVersion = null)
 		{
-			_exemplar = new JsonClientDataProvider(factory, jsonFilename, overwriteIfExists);
+			_exemplar = new JsonClientDataProvider(factory, jsonFilename, overwriteIfExists, cuVersion);
 		}
 
 		protected JsonClientDataProvider(Factory factory, string jsonFilename, bool overwriteIfExists, System.Version cuVersion = null) : base(factory)
