@@ -41,6 +41,7 @@ namespace obdeza.cu.example
                         if (!cf.Published)
                         {
                             league.ServerDataProvider.PublishCarfile(cf);
+                            cf.Published = true;
                             Console.WriteLine("Freigegeben: " + cup.Name + ": " + cf);
                         }
                     }
