@@ -1,7 +1,6 @@
--- Tables of the two databases that 002_obdeza's MySQL providers use.
--- Load each part into its own database:
---   config database (server.cuk points at it):   mariadb cu_config < schema.sql   (creates all tables)
---   league database (League.Credential points at it): same file; the unused tables stay empty.
+-- Tables of the two databases that 002_obdeza's MySQL providers use. The file is loaded into the
+-- config database (server.cuk points at it) and into each league's database (League.Credential
+-- points at it); each uses its own tables, the others stay empty.
 
 -- Config database: MySQLServerConfigDataProvider
 CREATE TABLE IF NOT EXISTS League (

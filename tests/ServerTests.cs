@@ -52,6 +52,12 @@ namespace Tests
             return null;
         }
 
+        static Cup Find(League league, Cup cup)
+        {
+            foreach (Cup c in league) if (c.Id == cup.Id) return c;
+            return null;
+        }
+
         [Fact]
         public void ServerCredential_RoundTripsThroughFileAndBytes()
         {
@@ -125,25 +131,20 @@ namespace Tests
             server.AddCup(cup);
 
             server.GetCups(league);
-            Cup listed = (Cup)new List<Node>(Nodes(league)).Find(n => ((Cup)n).Id == cup.Id);
+            Cup listed = Find(league, cup);
             Assert.Equal(new object[] { "Cup " + _user, "paint/cup", true }, new object[] { listed.Name, listed.RelativePath, listed.Enabled });
 
             cup.Name = "Umbenannt";
             cup.Enabled = false;
             server.UpdateCup(cup);
             server.GetCups(league);
-            Assert.Equal("INAKTIV: Umbenannt", ((Cup)new List<Node>(Nodes(league)).Find(n => ((Cup)n).Id == cup.Id)).ToString());
+            Assert.Equal("INAKTIV: Umbenannt", Find(league, cup).ToString());
             server.GetCups(league, true);
-            Assert.DoesNotContain(Nodes(league), n => ((Cup)n).Id == cup.Id);
+            Assert.Null(Find(league, cup));
 
             server.RemoveCup(cup);
             server.GetCups(league);
-            Assert.DoesNotContain(Nodes(league), n => ((Cup)n).Id == cup.Id);
-        }
-
-        static IEnumerable<Node> Nodes(Composite c)
-        {
-            foreach (Node n in c) yield return n;
+            Assert.Null(Find(league, cup));
         }
 
         [Fact]
@@ -196,7 +197,7 @@ namespace Tests
             // As FormMain loads a league and downloads a missing carfile.
             League league = _config.GetLeague(_user, "pw");
             league.ServerDataProvider.GetCups(league, true);
-            Cup cup = (Cup)new List<Node>(Nodes(league)).Find(n => ((Cup)n).Id == newCup.Id);
+            Cup cup = Find(league, newCup);
             Assert.Equal(1, league.ServerDataProvider.GetCarfilesWithoutData(cup, true));
             Carfile cf = (Carfile)cup[0];
             cf.Cup.League.ServerDataProvider.GetCarfileData(ref cf);
