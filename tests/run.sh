@@ -30,7 +30,7 @@ $SQL -e "CREATE USER IF NOT EXISTS 'cu_test'@'%' IDENTIFIED BY 'cu_test';
   GRANT ALL ON cu_test_config.* TO 'cu_test'@'%', 'cu_test'@'localhost';
   GRANT ALL ON cu_test_league.* TO 'cu_test'@'%', 'cu_test'@'localhost';" || exit 1
 
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
+xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
   tests/bin/Debug/net48/Tests.dll -noshadow 2>&1 | tee /tmp/cu-tests.log
 summary=$(grep -E 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' /tmp/cu-tests.log | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
