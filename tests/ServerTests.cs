@@ -19,6 +19,7 @@ namespace Tests
         static readonly ServerCredential LeagueDb = new ServerCredential("127.0.0.1", "cu_test_league", "cu_test", "cu_test");
         readonly MySQLServerConfigDataProvider _config = MySQLServerConfigDataProvider.Exemplar(Config);
         readonly string _user = "user-" + Guid.NewGuid();
+        readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         static object Scalar(string db, string sql)
         {
@@ -36,9 +37,9 @@ namespace Tests
             return league;
         }
 
-        Carfile Upload(Cup cup, string dir)
+        Carfile Upload(Cup cup)
         {
-            string car = Path.Combine(dir, "car_4711.tga"), num = Path.Combine(dir, "car_num_4711.tga");
+            string car = Path.Combine(_dir, "car_4711.tga"), num = Path.Combine(_dir, "car_num_4711.tga");
             File.WriteAllText(car, "car");
             File.WriteAllText(num, "num");
             Carfile cf = iRacingFactory.Exemplar().CreateCarfileFromFile(new[] { car, num }, "Max", "Muster", cup);
@@ -155,8 +156,7 @@ namespace Tests
             ServerDataProvider server = league.ServerDataProvider;
             Cup cup = iRacingFactory.Exemplar().CreateCup(league, "paint", "Cup", true);
             server.AddCup(cup);
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            Carfile cf = Upload(cup, dir);
+            Carfile cf = Upload(cup);
 
             // Uploads arrive unpublished: only the full list holds them, with their file names.
             Assert.Equal(0, server.GetCarfilesWithoutData(cup, true));
@@ -191,8 +191,7 @@ namespace Tests
             League admin = _config.GetLeague(_user, "pw");
             Cup newCup = iRacingFactory.Exemplar().CreateCup(admin, "paint/" + _user, "Cup", true);
             admin.ServerDataProvider.AddCup(newCup);
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            admin.ServerDataProvider.PublishCarfile(Upload(newCup, dir));
+            admin.ServerDataProvider.PublishCarfile(Upload(newCup));
 
             // As FormMain loads a league and downloads a missing carfile.
             League league = _config.GetLeague(_user, "pw");
@@ -201,7 +200,7 @@ namespace Tests
             Assert.Equal(1, league.ServerDataProvider.GetCarfilesWithoutData(cup, true));
             Carfile cf = (Carfile)cup[0];
             cf.Cup.League.ServerDataProvider.GetCarfileData(ref cf);
-            string sim = Path.Combine(dir, "sim");
+            string sim = Path.Combine(_dir, "sim");
             Assert.True(cf.ExtractToSim(sim, true));
 
             Assert.Equal("num", File.ReadAllText(Path.Combine(sim, "paint", _user, "car_num_4711.tga")));
