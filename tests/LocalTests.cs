@@ -79,6 +79,9 @@ namespace Tests
             JsonClientDataProvider.Reload(_factory, json, false, new Version(3, 1, 2));
             Assert.Equal(new Version(3, 1, 2, 0), JsonClientDataProvider.Exemplar(_factory, json, false).GetFileVersion());
             Assert.Contains("3.1.2.0", File.ReadAllText(json));
+            string unversioned = Path.Combine(_dir, "unversioned.json");
+            JsonClientDataProvider.Reload(_factory, unversioned, false);
+            Assert.Equal(new Version(0, 0, 0, 0), JsonClientDataProvider.Exemplar(_factory, unversioned, false).GetFileVersion());
 
             string old = Write("old.json", "{\"Version\":\"2.2.2\",\"Leagues\":[]}");
             JsonClientDataProvider.Reload(_factory, old, false);

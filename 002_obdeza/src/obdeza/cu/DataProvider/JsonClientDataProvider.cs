@@ -49,7 +49,7 @@ namespace obdeza.cu.DataProvider
 				else
 				{
 					json = new Json();
-					UpdateFileVersion(_version);
+					UpdateFileVersion(_version ?? new System.Version(0, 0, 0));
 				}
 			}
 			catch (System.Exception ex)
