@@ -31,58 +31,66 @@ namespace obdeza.cu
                 throw new Exception("ZipExtract(): " + ex.Message);
             }
 
-            // The archive is tested including its data, so a damaged archive throws before any
-            // file is written.
-            if (zf.TestArchive(true))
+            try
             {
-                ZipInputStream zipStream = new ZipInputStream(File.OpenRead(filename));
-
-                ZipEntry entry;
-                while ((entry = zipStream.GetNextEntry()) != null)
+                // The archive is tested including its data, so a damaged archive throws before any
+                // file is written.
+                if (zf.TestArchive(true))
                 {
-                    string directoryName = Path.GetDirectoryName(entry.Name);
-                    string fileName = Path.GetFileName(entry.Name);
-
-                    ret.Add(entry.Name);
-
-                    // Create directory 
-                    if (directoryName != string.Empty)
+                    using (ZipInputStream zipStream = new ZipInputStream(File.OpenRead(filename)))
                     {
-                        // Every path goes through ResolveEntryPath, so an entry that resolves
-                        // outside destPath throws instead of being created.
-                        Directory.CreateDirectory(ResolveEntryPath(destPath, directoryName));
-                    }
-
-                    if (fileName != string.Empty)
-                    {
-                        // Write file to disk
-                        FileStream streamWriter = File.Create(ResolveEntryPath(destPath, entry.Name));
-
-                        // Read returns 0 at the end of the current entry, which ends this copy
-                        // loop.
-                        int size = 2048;
-                        byte[] data = new byte[2048];
-                        while (true)
+                        ZipEntry entry;
+                        while ((entry = zipStream.GetNextEntry()) != null)
                         {
-                            size = zipStream.Read(data, 0, data.Length);
-                            if (size > 0)
+                            string directoryName = Path.GetDirectoryName(entry.Name);
+                            string fileName = Path.GetFileName(entry.Name);
+
+                            ret.Add(entry.Name);
+
+                            // Create directory 
+                            if (directoryName != string.Empty)
                             {
-                                streamWriter.Write(data, 0, size);
+                                // Every path goes through ResolveEntryPath, so an entry that resolves
+                                // outside destPath throws instead of being created.
+                                Directory.CreateDirectory(ResolveEntryPath(destPath, directoryName));
                             }
-                            else
-                            { break; }
+
+                            if (fileName != string.Empty)
+                            {
+                                // Write file to disk
+                                using (FileStream streamWriter = File.Create(ResolveEntryPath(destPath, entry.Name)))
+                                {
+                                    // Read returns 0 at the end of the current entry, which ends this copy
+                                    // loop.
+                                    int size = 2048;
+                                    byte[] data = new byte[2048];
+                                    while (true)
+                                    {
+                                        size = zipStream.Read(data, 0, data.Length);
+                                        if (size > 0)
+                                        {
+                                            streamWriter.Write(data, 0, size);
+                                        }
+                                        else
+                                        { break; }
+                                    }
+                                    streamWriter.Close();
+                                }
+                            }
                         }
-                        streamWriter.Close();
+                        zipStream.Close();
                     }
                 }
-                zipStream.Close();
+                else
+                {
+                    throw new Exception("ZipExtract(): " + filename + " ist fehlerhaft und kann nicht entpackt werden!");
+                }
             }
-            else
+            finally
             {
-                throw new Exception("ZipExtract(): " + filename + " ist fehlerhaft und kann nicht entpackt werden!");
+                // Closed on every path, also when the test or the extraction throws.
+                zf.Close();
             }
-
-            zf.Close();
 
             return ret;
         }

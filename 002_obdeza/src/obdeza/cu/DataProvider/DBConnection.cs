@@ -64,6 +64,8 @@ namespace obdeza.cu.DataProvider
             }
             catch (Exception e)
             {
+                // Without a reader nothing else closes the connection.
+                Close();
                 throw (new ServerCommandException(errorMessage, e));
             }
 

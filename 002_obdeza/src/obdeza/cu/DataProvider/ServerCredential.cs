@@ -76,7 +76,7 @@ namespace obdeza.cu.DataProvider
 			}
 			set
 			{
-				var creds = value.Split(';');
+				var creds = value.Split(new[] { ';' }, 4);
 				if (creds.Length != 4) { throw new Exception("Ungültiger CryptoString!"); }
 				_server = creds[0];
 				_db = creds[1];
@@ -230,16 +230,18 @@ namespace obdeza.cu.DataProvider
 			string plainText = string.Empty;
 			try
 			{
-				FileStream fStream = File.Open(FileName, FileMode.Open);
-				if (fStream.Length > 0)
+				using (FileStream fStream = File.Open(FileName, FileMode.Open))
 				{
-					plainText = DecryptText(fStream);
+					if (fStream.Length > 0)
+					{
+						plainText = DecryptText(fStream);
+					}
+					else
+					{
+						throw new Exception(FileName + ": Die angegebene Datei existiert nicht!");
+					}
+					fStream.Close();
 				}
-				else
-				{
-					throw new Exception(FileName + ": Die angegebene Datei existiert nicht!");
-				}
-				fStream.Close();
 			}
 			catch (UnauthorizedAccessException ex)
 			{
