@@ -14,7 +14,7 @@ namespace Tests
     /// </summary>
     public class FormTests
     {
-        static T Find<T>(Form f, string name) where T : Control
+        internal static T Find<T>(Form f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
         }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using obdeza.cu;
+using obdeza.cu.client;
 using obdeza.cu.DataProvider;
 using obdeza.cu.Model;
 using Xunit;
@@ -205,6 +207,73 @@ namespace Tests
 
             Assert.Equal("num", File.ReadAllText(Path.Combine(sim, "paint", _user, "car_num_4711.tga")));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(sim, "paint", _user)).Length);
+        }
+
+        /// <summary>
+        /// Clicks Upload and runs the message loop until the upload is done; returns the title of
+        /// the message box that it showed, or null.
+        /// </summary>
+        static string ClickUpload(FormUpload_iRacing fu)
+        {
+            string shown = null;
+            using (Timer t = new Timer { Interval = 50 })
+            {
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (f != fu && f.Modal) { shown = f.Text; f.Close(); break; }
+                    }
+                };
+                t.Start();
+                FormTests.Find<Button>(fu, "btUpload").PerformClick();
+                for (int i = 0; i < 1000 && !FormTests.Find<Button>(fu, "btUpload").Enabled; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void UploadForm_StoresCarfileWithFileNames_ClearsPaths_AndShowsAnyError()
+        {
+            AddLeague();
+            League league = _config.GetLeague(_user, "pw");
+            Cup cup = iRacingFactory.Exemplar().CreateCup(league, "paint", "Cup", true);
+            league.ServerDataProvider.AddCup(cup);
+            league.ServerDataProvider.GetCups(league);
+            List<League> leagues = new List<League> { league };
+            string car = Path.Combine(_dir, "car_4711.tga"), num = Path.Combine(_dir, "car_num_4711.tga");
+            File.WriteAllText(car, "car");
+            File.WriteAllText(num, "num");
+
+            // As under a debugger on Windows: a control touched from the worker thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            using (FormUpload_iRacing fu = new FormUpload_iRacing(ref leagues))
+            {
+                fu.Show();
+                TreeView tree = FormTests.Find<TreeView>(fu, "tvLeagueCup");
+                tree.SelectedNode = tree.Nodes[0].Nodes[cup.Id.ToString()];
+                foreach (string[] field in new[] { new[] { "tbCar", car }, new[] { "tbNumber", num }, new[] { "tbFirstname", "Max" }, new[] { "tbLastname", "Muster" } })
+                {
+                    FormTests.Find<TextBox>(fu, field[0]).Text = field[1];
+                }
+                Assert.Equal("Erfolg", ClickUpload(fu));
+                Assert.Equal(string.Empty, FormTests.Find<TextBox>(fu, "tbNumber").Text);
+
+                Assert.Equal(1, league.ServerDataProvider.GetCarfilesWithoutData(cup, false));
+                Assert.Equal(new[] { "car_4711.tga", "car_num_4711.tga" }, ((Carfile)cup[0]).Files);
+
+                // A file gone before the upload is reported, not passed over in silence.
+                foreach (string[] field in new[] { new[] { "tbCar", Path.Combine(_dir, "car_1.tga") }, new[] { "tbFirstname", "Max" }, new[] { "tbLastname", "Muster" } })
+                {
+                    FormTests.Find<TextBox>(fu, field[0]).Text = field[1];
+                }
+                Assert.Equal("Fehler", ClickUpload(fu));
+            }
+            Control.CheckForIllegalCrossThreadCalls = false;
         }
 
         [Fact]

@@ -91,8 +91,8 @@ namespace obdeza.cu.client
 
         private void ShowConfigDialog()
         {
-            FormConfig fc = new FormConfig(this.settingsJson, this.settings);
-            fc.ShowDialog();
+            using (FormConfig fc = new FormConfig(this.settingsJson, this.settings))
+            { fc.ShowDialog(); }
             // Reads back whatever the dialog saved to settingsJson.
             this.LoadConfig(this.afterUpgrade);
         }
@@ -112,11 +112,12 @@ namespace obdeza.cu.client
                     }
                     else
                     { 
-                        // Toolbar actions stay disabled while the load worker runs and are
-                        // re-enabled in its completed handler.
+                        // Toolbar actions and the tree stay disabled while the load worker runs
+                        // and are re-enabled in its completed handler.
                         this.tsbtRefresh.Enabled    =
                         this.tsbtConfig.Enabled     = 
-                        this.tsbtUpload.Enabled     = false;
+                        this.tsbtUpload.Enabled     =
+                        this.tvCups.Enabled         = false;
                         
                         this.tslInfo.Text           = "Daten werden vom Server geholt...";
                         this.btDownload.Enabled     = false;
@@ -336,6 +337,10 @@ namespace obdeza.cu.client
             if (missingCarfiles.Count > 0)
             {
                 this.tslInfo.Text           = "Carfiles werden heruntergeladen...";
+                // Refresh and the config dialog would start the load worker on the same data.
+                this.tsbtRefresh.Enabled    =
+                this.tsbtConfig.Enabled     =
+                this.tsbtUpload.Enabled     =
                 this.btDownload.Enabled     = false;
                 this.tsProgressBar.Visible  = true;
 
@@ -357,14 +362,14 @@ namespace obdeza.cu.client
 
         private void tsbtInfo_Click(object sender, EventArgs e)
         {
-            FormInfo fc = new FormInfo(Application.ProductVersion);
-            fc.ShowDialog();
+            using (FormInfo fc = new FormInfo(Application.ProductVersion))
+            { fc.ShowDialog(); }
         }
 
         private void tsbtUpload_Click(object sender, EventArgs e)
         {
-            FormUpload_iRacing fc = new FormUpload_iRacing(ref _serverLeagues);
-            fc.ShowDialog();
+            using (FormUpload_iRacing fc = new FormUpload_iRacing(ref _serverLeagues))
+            { fc.ShowDialog(); }
         }
 
         private void tvCups_AfterSelect(object sender, TreeViewEventArgs e)
@@ -504,6 +509,9 @@ namespace obdeza.cu.client
             // extracted files.
             this.GetClientData();
             this.FillTreeView();
+            this.tsbtRefresh.Enabled =
+            this.tsbtConfig.Enabled =
+            this.tsbtUpload.Enabled =
             this.btDownload.Enabled = true;
             this.tsProgressBar.Visible = false;
             this.tsProgressBar.Value = 0;
@@ -535,7 +543,8 @@ namespace obdeza.cu.client
 
             this.tsbtRefresh.Enabled =
             this.tsbtConfig.Enabled = 
-            this.tsbtUpload.Enabled = true;
+            this.tsbtUpload.Enabled =
+            this.tvCups.Enabled = true;
         }
         #endregion
     }

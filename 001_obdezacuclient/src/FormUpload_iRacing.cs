@@ -222,20 +222,12 @@ namespace obdeza.cu.client
             }
 
             // This call is outside the try. An exception from it, or any exception other than the
-            // two caught below, reaches RunWorkerCompleted as e.Error.
+            // two caught below, reaches RunWorkerCompleted as e.Error, which shows it.
             Carfile uploadCarfile = factory.CreateCarfileFromFile(filenames.ToArray(), tbFirstname.Text, tbLastname.Text, _selectedCup);
 
             try
             {
                 _selectedCup.League.ServerDataProvider.AddCarfile(uploadCarfile, types);
-
-                tbCar.Text = string.Empty;
-                tbNumber.Text = string.Empty;
-                tbSpecMap.Text = string.Empty;
-                tbSuit.Text = string.Empty;
-                tbHelmet.Text = string.Empty;
-                tbFirstname.Text = string.Empty;
-                tbLastname.Text = string.Empty;
             }
             catch (obdeza.cu.DataProvider.ServerOpenConnectionException ex)
             {
@@ -263,7 +255,17 @@ namespace obdeza.cu.client
             // exception was caught.
             if (e.Error == null && !e.Cancelled)
             {
+                // The text boxes belong to the UI thread, so the other paths are cleared here
+                // rather than in DoWork.
+                tbNumber.Text = string.Empty;
+                tbSpecMap.Text = string.Empty;
+                tbSuit.Text = string.Empty;
+                tbHelmet.Text = string.Empty;
                 MessageBox.Show("Das Carfile wurde erfolgreich hochgeladen", "Erfolg", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            else if (e.Error != null)
+            {
+                MessageBox.Show("Es ist ein Fehler beim Hochladen des Carfiles aufgetreten:\t\n" + e.Error.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             progressBar1.Visible = false;
             btUpload.Enabled = true;
