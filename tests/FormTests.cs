@@ -10,8 +10,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The client's windows; they need the X display that run.sh provides.
+    /// The client's windows; they need the X display that run.sh provides. ServerTests shows a
+    /// window too, so both classes run one after another.
     /// </summary>
+    [Collection("Windows")]
     public class FormTests
     {
         internal static T Find<T>(Form f, string name) where T : Control

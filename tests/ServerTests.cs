@@ -15,6 +15,7 @@ namespace Tests
     /// Runs against the MariaDB that run.sh starts on 127.0.0.1 with the schema loaded into
     /// cu_test_config and cu_test_league.
     /// </summary>
+    [Collection("Windows")]
     public class ServerTests
     {
         static readonly ServerCredential Config = new ServerCredential("127.0.0.1", "cu_test_config", "cu_test", "cu_test");
