@@ -40,12 +40,20 @@ namespace Tests
             return league;
         }
 
-        Carfile Upload(Cup cup)
+        /// <summary>
+        /// Writes a car and a number paint file of member 4711; returns their paths.
+        /// </summary>
+        string[] WritePaintFiles()
         {
             string car = Path.Combine(_dir, "car_4711.tga"), num = Path.Combine(_dir, "car_num_4711.tga");
             File.WriteAllText(car, "car");
             File.WriteAllText(num, "num");
-            Carfile cf = iRacingFactory.Exemplar().CreateCarfileFromFile(new[] { car, num }, "Max", "Muster", cup);
+            return new[] { car, num };
+        }
+
+        Carfile Upload(Cup cup)
+        {
+            Carfile cf = iRacingFactory.Exemplar().CreateCarfileFromFile(WritePaintFiles(), "Max", "Muster", cup);
             cup.League.ServerDataProvider.AddCarfile(cf, new List<string> { "car_4711.tga", "car_num_4711.tga" });
             return cf;
         }
@@ -246,9 +254,7 @@ namespace Tests
             league.ServerDataProvider.AddCup(cup);
             league.ServerDataProvider.GetCups(league);
             List<League> leagues = new List<League> { league };
-            string car = Path.Combine(_dir, "car_4711.tga"), num = Path.Combine(_dir, "car_num_4711.tga");
-            File.WriteAllText(car, "car");
-            File.WriteAllText(num, "num");
+            string[] files = WritePaintFiles();
 
             // As under a debugger on Windows: a control touched from the worker thread throws.
             Control.CheckForIllegalCrossThreadCalls = true;
@@ -257,7 +263,7 @@ namespace Tests
                 fu.Show();
                 TreeView tree = FormTests.Find<TreeView>(fu, "tvLeagueCup");
                 tree.SelectedNode = tree.Nodes[0].Nodes[cup.Id.ToString()];
-                foreach (string[] field in new[] { new[] { "tbCar", car }, new[] { "tbNumber", num }, new[] { "tbFirstname", "Max" }, new[] { "tbLastname", "Muster" } })
+                foreach (string[] field in new[] { new[] { "tbCar", files[0] }, new[] { "tbNumber", files[1] }, new[] { "tbFirstname", "Max" }, new[] { "tbLastname", "Muster" } })
                 {
                     FormTests.Find<TextBox>(fu, field[0]).Text = field[1];
                 }
