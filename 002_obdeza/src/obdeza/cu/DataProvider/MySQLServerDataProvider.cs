@@ -65,7 +65,7 @@ namespace obdeza.cu.DataProvider
 
 		#endregion
 
-		#region Carfiles 1
+		#region Carfiles
 
 		public override void AddCarfile(Model.Carfile cf, List<string> files)
 		{

@@ -37,7 +37,7 @@ namespace obdeza.cu.DataProvider
 		public abstract void UpdateCup(Cup cup);
 		#endregion //cups
 
-		#region Carfiles 1
+		#region Carfiles
 		/// <summary>
 		/// Adds a carfile
 		/// </summary>
