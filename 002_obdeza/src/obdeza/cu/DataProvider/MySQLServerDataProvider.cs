@@ -22,14 +22,14 @@ namespace obdeza.cu.DataProvider
 
 		#region Cups
 
-		public override void AddCup(Model.Cup Cup)
+		public override void AddCup(Model.Cup cup)
 		{
 			MySqlCommand cmd = new MySqlCommand("SELECT Sim_ID FROM `Sim` WHERE NameShort = 'iRacing' LIMIT 0, 1");
 			string simID = _cuConn.ExecuteScalar(cmd, "Sim_ID konnte nicht ermittelt werden!").ToString();
-			cmd = new MySqlCommand($"INSERT INTO cu_Cup (Cup_ID ,Sim_ID ,Name ,relPath) VALUES ('{Cup.Id}', ?simID, ?name, ?relPath)");
+			cmd = new MySqlCommand($"INSERT INTO cu_Cup (Cup_ID ,Sim_ID ,Name ,relPath) VALUES ('{cup.Id}', ?simID, ?name, ?relPath)");
 			cmd.Parameters.AddWithValue("?simID", simID);
-			cmd.Parameters.AddWithValue("?name", Cup.Name ?? string.Empty);
-			cmd.Parameters.AddWithValue("?relPath", Cup.RelativePath ?? string.Empty);
+			cmd.Parameters.AddWithValue("?name", cup.Name ?? string.Empty);
+			cmd.Parameters.AddWithValue("?relPath", cup.RelativePath ?? string.Empty);
 			_cuConn.ExecuteNonQuery(cmd, "Neuer Cup konnte nicht hinzugefügt werden!");
 		}
 
@@ -51,7 +51,7 @@ namespace obdeza.cu.DataProvider
 				league.Add(fac.CreateCup(new System.Guid(dr.GetString("Cup_ID")), league,  dr.GetString("relPath"), dr.GetString("Name"), dr.GetBoolean("Enabled")));
 			}
 			dr.Close();
-			return (league.Count);
+			return league.Count;
 		}
 
 		public override void UpdateCup(Model.Cup cup)
@@ -109,7 +109,6 @@ namespace obdeza.cu.DataProvider
 
 		public override int GetCarfilesWithoutData(Model.Cup cup, bool publishedOnly)
 		{
-			_ = iRacingFactory.Exemplar();
 			string query = $"SELECT cf.Carfile_ID, cf.Cup_ID, cf.Filename " +
 						$"Member_ID, cf.Size, cf.Firstname, cf.Lastname, " +
 						$"f.Filename, " +
@@ -163,9 +162,7 @@ namespace obdeza.cu.DataProvider
 			if (dr.HasRows)
 			{
 				dr.Read();
-				byte[] data = null;
-				data = (byte[])dr.GetValue(0);
-				cf.Data = data;
+				cf.Data = (byte[])dr.GetValue(0);
 			}
 			dr.Close();
 			cmd.CommandText = queryView;
