@@ -37,26 +37,26 @@ namespace obdeza.cu.DataProvider
 
         public override void SetPassword(League league, string newpw)
         {
-            SetAdminPassword(league, newpw, false);
+            SetPassword(league, newpw, false);
         }
 
         public override void SetAdminPassword(League league, string newpw)
         {
-            SetAdminPassword(league, newpw, true);
+            SetPassword(league, newpw, true);
         }
 
         /// <summary>
         /// adminPw chooses which column gets the new encrypted password.
         /// </summary>
-        private void SetAdminPassword(League league, string newpw, bool adminPw)
+        private void SetPassword(League league, string newpw, bool adminPw)
         {
-            var x = "Password";
+            var column = "Password";
             
-            if (adminPw) x = "AdminPassword";
+            if (adminPw) column = "AdminPassword";
 
             // Only the column name and league ID are put into the text; the password itself is
             // sent as a parameter.
-            MySqlCommand cmd = new MySqlCommand(string.Format("update League set {0} = ?newPassword where League_ID = '{1}'", x, league.Id));
+            MySqlCommand cmd = new MySqlCommand(string.Format("update League set {0} = ?newPassword where League_ID = '{1}'", column, league.Id));
             MySqlParameter newPassword = new MySqlParameter("?newPassword", MySqlDbType.VarBinary);
             byte[] encrypted = null;
             // Stored passwords are encrypted, so the same encryption must be used when comparing
@@ -133,10 +133,9 @@ namespace obdeza.cu.DataProvider
             League l = new League(new System.Guid(r.GetString("League_ID")), r.GetString("Name"), r.GetString("NameShort"))
             { User = user, Password = pw };
 
-            byte[] credential = null;
             // Column 3 must stay Credential in the select lists below, since it is read by
             // position.
-            credential = (byte[])r.GetValue(3);
+            byte[] credential = (byte[])r.GetValue(3);
 
             l.ServerDataProvider = new MySQLServerDataProvider(new ServerCredential(credential));
             // MinVersion must hold a version string such as "1.2.3", otherwise the Version
@@ -190,10 +189,8 @@ namespace obdeza.cu.DataProvider
         public override string GetLatestVersion()
         {
             MySqlCommand cmd = new MySqlCommand("SELECT `Value` FROM `Setting` WHERE `Key` = 'LatestVersion'");
-            string ret = string.Empty;
             // The setting must be text; the cast fails if another type comes back.
-            ret = (string)_configConn.ExecuteScalar(cmd, "Aktuellste CU-Version kann nicht ermittelt werden!");
-            return ret;
+            return (string)_configConn.ExecuteScalar(cmd, "Aktuellste CU-Version kann nicht ermittelt werden!");
         }
     }
 }
