@@ -9,8 +9,8 @@ namespace obdeza.cu {
     public abstract class Factory {
         public abstract Cup CreateCup(Guid id, League league, string relPath, string name, bool enabled);
         public abstract Cup CreateCup(League league, string relPath, string name, bool enabled);
-        public abstract Carfile CreateCarfile(Guid id, Cup car, string member_ID, string firstname, string lastname, string[] files, DateTime uploaded, bool published);
-        public abstract Carfile CreateCarfileFromFile(string[] files, string firstname, string lastname, Cup car);
+        public abstract Carfile CreateCarfile(Guid id, Cup cup, string member_ID, string firstname, string lastname, string[] files, DateTime uploaded, bool published);
+        public abstract Carfile CreateCarfileFromFile(string[] files, string firstname, string lastname, Cup cup);
     }
 
     public class iRacingFactory : Factory {
@@ -34,8 +34,8 @@ namespace obdeza.cu {
         public override Cup CreateCup(League league, string relPath, string name, bool enabled) {
             return new iRacingCup(league, relPath, name, enabled);
         }
-        public override Carfile CreateCarfile(Guid id, Cup car, string member_ID, string firstname, string lastname, string[] files, DateTime uploaded, bool published) {
-            return new Carfile(id, member_ID, car, firstname, lastname, files, uploaded, published);
+        public override Carfile CreateCarfile(Guid id, Cup cup, string member_ID, string firstname, string lastname, string[] files, DateTime uploaded, bool published) {
+            return new Carfile(id, member_ID, cup, firstname, lastname, files, uploaded, published);
         }
         public override Carfile CreateCarfileFromFile(string[] files, string firstname, string lastname, Cup cup) {
             Carfile cf = null;
