@@ -45,14 +45,6 @@ namespace obdeza.cu {
                 string s = Path.GetFileNameWithoutExtension(files[0]);
                 //Trennung in member_ID und Name
                 string[] parts = s.Split('_');
-                string n = string.Empty;
-
-                if (parts.Length > 1) {
-                    //Mitgliedsname erstellen
-                    for (int i = 0; i < parts.Length - 1; i++) {
-                        n += parts[i].ToString();
-                    }
-                }
                 int mitgliedsnummer;
                 // If that part is not a number, the number stays 0 and the archive is named 0.zip.
                 int.TryParse(parts[parts.Length - 1], out mitgliedsnummer);

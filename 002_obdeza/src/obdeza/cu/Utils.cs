@@ -11,14 +11,6 @@ namespace obdeza.cu {
             string s = Path.GetFileNameWithoutExtension(memberIdString);
             //Trennung in member_ID und Name
             string[] parts = s.Split('_');
-            string n = string.Empty;
-
-            if (parts.Length > 1) {
-                //Mitgliedsname erstellen
-                for (int i = 0; i < parts.Length - 1; i++) {
-                    n += parts[i].ToString();
-                }
-            }
             int ret;
             int.TryParse(parts[parts.Length - 1], out ret);
             return ret;
