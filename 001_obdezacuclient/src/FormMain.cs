@@ -49,7 +49,7 @@ namespace obdeza.cu.client
             _cuVersion = new System.Version(Application.ProductVersion);
             this.Text += " " + $"{_cuVersion.Major}.{_cuVersion.Minor}.{_cuVersion.Build}";
      
-            string cuPath = System.Windows.Forms.Application.StartupPath;
+            string cuPath = Application.StartupPath;
             if (!Directory.Exists(cuPath))
             {
                 Directory.CreateDirectory(cuPath);
@@ -439,7 +439,7 @@ namespace obdeza.cu.client
         #region BackgroundWorker
         private void backgroundWorkerDownload_DoWork(object sender, DoWorkEventArgs e)
         {
-            string relativePathPart = String.Empty;
+            string simPath          = String.Empty;
             string path             = String.Empty;
             
             // The argument is the list built in btDownload_Click.
@@ -457,9 +457,9 @@ namespace obdeza.cu.client
                 Carfile cf = missingCarfiles[i];
                 try
                 {
-                    relativePathPart = this.settings.IRacingPath;
+                    simPath = this.settings.IRacingPath;
                     // The cup's folder below the simulator path is created before extraction.
-                    path = Path.Combine(relativePathPart, cf.Cup.RelativePath);
+                    path = Path.Combine(simPath, cf.Cup.RelativePath);
 
                     // ensure path
                     if (!Directory.Exists(path))
@@ -469,7 +469,7 @@ namespace obdeza.cu.client
                     // (remove, then add). If either step throws, the carfile is left unrecorded
                     // and will still count as missing next time.
                     cf.Cup.League.ServerDataProvider.GetCarfileData(ref cf);
-                    cf.ExtractToSim(relativePathPart, true);
+                    cf.ExtractToSim(simPath, true);
 
                     this._clientDataProvider.RemoveCarfile(cf);
                     this._clientDataProvider.AddCarfile(cf);
@@ -481,7 +481,7 @@ namespace obdeza.cu.client
                     errors.Add(cf.MemberID + ": " + ex.Message);
                 }
 
-                (sender as BackgroundWorker).ReportProgress((int)(((float)i/ (float)missingCarfiles.Count) *100.0));
+                (sender as BackgroundWorker).ReportProgress((int)(((float)i/ missingCarfiles.Count) *100.0));
             }
 
             if (errors.Count > 0)
