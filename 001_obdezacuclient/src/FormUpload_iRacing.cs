@@ -189,36 +189,36 @@ namespace obdeza.cu.client
         private void backgroundWorkerUpload_DoWork(object sender, DoWorkEventArgs e)
         {
             iRacingFactory factory = iRacingFactory.Exemplar();
-            // filenames and types are filled in the same order: car, number, spec map, suit,
-            // helmet. The entry at a given index in one list belongs to the same file in the
-            // other.
+            // filenames holds the full paths, entryNames the bare names that the archive and the
+            // server keep. Both are filled in the same order: car, number, spec map, suit, helmet.
+            // The entry at a given index in one list belongs to the same file in the other.
             List<string> filenames = new List<string>();
-            List<string> types = new List<string>();
+            List<string> entryNames = new List<string>();
 
             if (!string.IsNullOrWhiteSpace(tbCar.Text))
             {
                 filenames.Add(tbCar.Text);
-                types.Add(Path.GetFileName(tbCar.Text));
+                entryNames.Add(Path.GetFileName(tbCar.Text));
             }
             if (!string.IsNullOrWhiteSpace(tbNumber.Text))
             {
                 filenames.Add(tbNumber.Text);
-                types.Add(Path.GetFileName(tbNumber.Text));
+                entryNames.Add(Path.GetFileName(tbNumber.Text));
             }
             if (!string.IsNullOrWhiteSpace(tbSpecMap.Text))
             {
                 filenames.Add(tbSpecMap.Text);
-                types.Add(Path.GetFileName(tbSpecMap.Text));
+                entryNames.Add(Path.GetFileName(tbSpecMap.Text));
             }
             if (!string.IsNullOrWhiteSpace(tbSuit.Text))
             {
                 filenames.Add(tbSuit.Text);
-                types.Add(Path.GetFileName(tbSuit.Text));
+                entryNames.Add(Path.GetFileName(tbSuit.Text));
             }
             if (!string.IsNullOrWhiteSpace(tbHelmet.Text))
             {
                 filenames.Add(tbHelmet.Text);
-                types.Add(Path.GetFileName(tbHelmet.Text));
+                entryNames.Add(Path.GetFileName(tbHelmet.Text));
             }
 
             // This call is outside the try. An exception from it, or any exception other than the
@@ -227,7 +227,7 @@ namespace obdeza.cu.client
 
             try
             {
-                _selectedCup.League.ServerDataProvider.AddCarfile(uploadCarfile, types);
+                _selectedCup.League.ServerDataProvider.AddCarfile(uploadCarfile, entryNames);
             }
             catch (obdeza.cu.DataProvider.ServerOpenConnectionException ex)
             {
