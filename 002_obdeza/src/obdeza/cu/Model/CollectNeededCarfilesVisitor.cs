@@ -21,7 +21,7 @@ namespace obdeza.cu.Model {
                 // the car file is marked ExistsLocaly.
                 if (cf.ID == cf_ex.ID) {
 
-                    if (cf_ex.Uploaded > cf.Uploaded || cf_ex.Uploaded == cf.Uploaded) {
+                    if (cf_ex.Uploaded >= cf.Uploaded) {
                         found = true;
                         break;
                     } else
